@@ -35,10 +35,9 @@ public class Enemy : MonoBehaviour
     void OnCollisionEnter(Collision col)
     {
 
-        // Only a collider tagged "dreamCatcherPos" is destroyed, and every enemy steers toward
-        // that transform.
+        // An enemy that reaches the dream catcher's center is caught; the center stays.
         if(col.gameObject.tag == "dreamCatcherPos"){
-            Destroy(col.gameObject);
+            Destroy(gameObject);
         }
     }
 

@@ -127,6 +127,22 @@ public class GameTests
     }
 
     [Fact]
+    public void anEnemyPulledOntoTheCenterIsCaughtAndTheCenterStays()
+    {
+        Scene.play(7 - 1 / 60f);
+        GameObject first = dc.enemies[0];
+        dc.gameObject.SendMessage("attirerEnemy");
+        Scene.play(2);
+        Assert.DoesNotContain(first, Scene.objects);
+        Assert.Same(center, GameObject.FindGameObjectWithTag("dreamCatcherPos"));
+
+        Scene.play(4);
+        Enemy next = dc.enemies[2].GetComponent<Enemy>();
+        Assert.Equal(next.playerPosition, next.positionCible);
+        Assert.NotEqual(new Vector3(5, 0, 10), next.transform.position);
+    }
+
+    [Fact]
     public void theDreamCatcherSwaysBetweenRotateDCsBounds()
     {
         RotateDC rotate = dc.gameObject.GetComponent<RotateDC>();
