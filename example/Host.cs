@@ -49,9 +49,9 @@ public static class Host
     {
         buildScene();
         Scene.play(1 / 60f);
-        show();
-
         GameEngine ge = GameObject.FindGameObjectWithTag("gameEngine").GetComponent<GameEngine>();
+        show(ge);
+
         GameObject dreamCatcher = GameObject.FindGameObjectWithTag("dreamCatcher");
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -88,7 +88,7 @@ public static class Host
                     continue;
             }
             Scene.play(seconds);
-            show();
+            show(ge);
         }
     }
 
@@ -105,9 +105,8 @@ public static class Host
         }
     }
 
-    static void show()
+    static void show(GameEngine ge)
     {
-        GameEngine ge = GameObject.FindGameObjectWithTag("gameEngine").GetComponent<GameEngine>();
         Console.WriteLine("spirits saved: " + ge.spiritSavedText.text);
         Console.WriteLine("instructions: " + ge.instructions.text);
         Console.WriteLine("buttons shown: " + string.Join(" ", new[] { "button1", "button2", "button3" }.Where(b => GameObject.FindGameObjectWithTag(b) != null)));
