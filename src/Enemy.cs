@@ -35,8 +35,10 @@ public class Enemy : MonoBehaviour
     void OnCollisionEnter(Collision col)
     {
 
-        // An enemy that reaches the dream catcher's center is caught; the center stays.
+        // An enemy that reaches the dream catcher's center is caught and leaves the dream catcher's
+        // list, so attirer and revert don't reach it once destroyed; the center stays.
         if(col.gameObject.tag == "dreamCatcherPos"){
+            GameObject.FindGameObjectWithTag("dreamCatcher").GetComponent<DreamCatcher>().enemies.Remove(gameObject);
             Destroy(gameObject);
         }
     }

@@ -133,10 +133,11 @@ public class GameTests
         dc.gameObject.SendMessage("attirerEnemy");
         Scene.play(2);
         Assert.DoesNotContain(first, Scene.objects);
+        Assert.DoesNotContain(first, dc.enemies);
         Assert.Same(center, GameObject.FindGameObjectWithTag("dreamCatcherPos"));
 
         Scene.play(4);
-        Enemy next = dc.enemies[2].GetComponent<Enemy>();
+        Enemy next = dc.enemies[1].GetComponent<Enemy>();
         Assert.Equal(next.playerPosition, next.positionCible);
         Assert.NotEqual(new Vector3(5, 0, 10), next.transform.position);
     }
