@@ -46,7 +46,7 @@ public class EnemySpawner : MonoBehaviour
             Quaternion rotation = Quaternion.Euler(90, 180, 0);
 
             // The enemy spawns at this object's own position, not at the enemySpawner transform.
-            GameObject gO = (GameObject)Instantiate(enemyPrefab, new Vector3(transform.position.x, transform.position.y, transform.position.z), rotation);
+            GameObject gO = Instantiate(enemyPrefab, transform.position, rotation);
 
             //add to list of enemies
             dc.addToList(gO);
