@@ -106,9 +106,9 @@ public class DreamCatcher : MonoBehaviour
     void attirerEnemy(){
         print("Starting attirerEnemy" + Time.time);
         attirer();
-        StartCoroutine(WaitAndPrint(2.0f));
+        StartCoroutine(WaitAndRevert(2.0f));
     }
-    IEnumerator WaitAndPrint(float waitTime)
+    IEnumerator WaitAndRevert(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
         revert();

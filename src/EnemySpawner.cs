@@ -25,12 +25,12 @@ public class EnemySpawner : MonoBehaviour
         dc = GameObject.FindGameObjectWithTag("dreamCatcher").GetComponent<DreamCatcher>(); 
         print("Starting spawning" + Time.time);
 
-        StartCoroutine(WaitAndPrint(timeout));
+        StartCoroutine(WaitAndSpawn(timeout));
 
-        print("Before WaitAndPrint Finishes " + Time.time);
+        print("Before WaitAndSpawn Finishes " + Time.time);
     }
 
-    IEnumerator WaitAndPrint(float waitTime)
+    IEnumerator WaitAndSpawn(float waitTime)
     {
         
 
