@@ -11,9 +11,9 @@ public class EnemySpawner : MonoBehaviour
     public Transform enemySpawner;
 
     /// <summary>
-    /// Replaced in Start; the instance made here is never used.
+    /// Found by tag in Start.
     /// </summary>
-    public DreamCatcher dc = new DreamCatcher();
+    public DreamCatcher dc;
 
     //timeout between spawns
     public float timeout = 4f;

@@ -22,7 +22,7 @@ public class GameEngine : MonoBehaviour
     public long spiritsSaved = 90;
 
     //DreamCacther
-    public DreamCatcher dc = new DreamCatcher();
+    public DreamCatcher dc;
 
     //these are the costs for an itme
     int plume1price = 10;
